@@ -1,0 +1,42 @@
+using System;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+[Serializable]
+public class Level_Data {
+	public GameObject LevelObject;
+	public Transform SpawnPoint;
+	public GameObject CutScene;
+	public float CutSceneTime;
+	public int Objective;
+	[Tooltip("Level Time will not be considered if this field is unchecked.")]
+	public bool isTimeBased;
+	public float LevelTime;
+	[Multiline]
+	public string Instruction;
+}
+
+[Serializable]
+public class SFX_Objects {
+	public GameObject Background_SFX;
+	public AudioSource FXAudioSource;
+	public AudioClip LevelCompleteSFX;
+	public AudioClip LevelFailedSFX;
+	public GameObject CoundDownSFX;
+}
+
+[Serializable]
+public class Game_Dialogues {
+	public GameObject LevelComplete;
+	public GameObject FinalComplete;
+	public GameObject LevelFailed;
+	public GameObject GameExit;
+	public GameObject Instruction_Panel;
+	public GameObject ScoreUploadDilod;
+	public GameObject LoadingScreen;
+	public GameObject Timer;
+	public Text Timer_txt;
+	public Text InstructionText;
+
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class SplashHandler : MonoBehaviour {
+
+	void Start () {
+	
+	}
+}
