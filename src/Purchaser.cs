@@ -16,7 +16,20 @@ public class Purchaser : MonoBehaviour, IStoreListener {
     private static string kProductNameAppleSubscription = "com.unity3d.subscription.new";
 
     private static string kProductNameGooglePlaySubscription = "com.unity3d.subscription.original";
-    public InappsIds[] inapps;
+    public InappsIds[] inapps = {
+        new InappsIds { Id = "phgc_removeads" },
+        new InappsIds { Id = "phgc_bikes" },
+        new InappsIds { Id = "phgc_guns" },
+        new InappsIds { Id = "phgc_levels" },
+        new InappsIds { Id = "phgc_buycoinsone", isConsumable = true },
+        new InappsIds { Id = "phgc_buycoinstwo", isConsumable = true },
+        new InappsIds { Id = "phgc_buycoinsthree", isConsumable = true },
+        new InappsIds { Id = "phgc_buycoinsfour", isConsumable = true },
+        new InappsIds { Id = "phgc_buygame" },
+        new InappsIds { Id = "phgc_characters" },
+        new InappsIds { Id = "phgc_levels2" },
+        new InappsIds { Id = "phgc_chapters" }
+    };
 
     private GameObject fromScript;
 

@@ -1,8 +1,9 @@
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 public class SplashHandler : MonoBehaviour {
 
 	void Start () {
-	
+		SceneManager.LoadScene (1);
 	}
 }
