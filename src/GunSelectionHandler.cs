@@ -31,9 +31,6 @@ public class GunSelectionHandler : MonoBehaviour
 	void Update ()
 	{
 	}
-	/// <summary>
-	/// Init is not called from Start, so the all-guns dialogue is never shown on this screen.
-	/// </summary>
 	void Start ()
 	{		
 		DataHandler.Instance.Data = SaveLoadManager.LoadData ();
@@ -43,6 +40,8 @@ public class GunSelectionHandler : MonoBehaviour
 		GunNumber = 1;
 		SetLock ();
 		SetSpecsAndGUn ();
+
+		Init ();
 	}
 
 	void Init ()
@@ -142,12 +141,10 @@ public class GunSelectionHandler : MonoBehaviour
 	public void SelectVehicle ()
 	{
 		Loading.SetActive (true);
-		// The interstitial and banner are shown here whatever the remove-ads flag, since the check
-		// below has an empty body.
-		ConsoliAds.Instance.ShowInterstitial (6);
-		AdsUtility.showBigBanner (BigBannerPosition.Right);
 		SoundManager.Instance.PlayClickSound ();
 		if (!DataHandler.Instance.Data.removeAds && !GameManager.Instance.isAdsStop) {
+			ConsoliAds.Instance.ShowInterstitial (6);
+			AdsUtility.showBigBanner (BigBannerPosition.Right);
 		}
 		StartCoroutine (LevelStart ());
 	}

@@ -73,6 +73,7 @@ public class MainMenuHandler : MonoBehaviour {
 
     public void WatchRewardedVideoForAdFreeSetion() {
         SoundManager.Instance.PlayClickSound();
+        ConsoliAds.Instance.ShowRewardedVideo(0, RewardedVideoComplete);
     }
 
     public void RewardedVideoComplete() {
@@ -117,6 +118,7 @@ public class MainMenuHandler : MonoBehaviour {
 
     public void RestorePurchases() {
         SoundManager.Instance.PlayClickSound();
+        Purchaser.Instance.RestorePurchases();
     }
 
     public void OnShowLeaderBoard() {
@@ -145,7 +147,6 @@ public class MainMenuHandler : MonoBehaviour {
                 ConsoliAds.Instance.HideBanner();
 
                 RemoveAdsDailog.SetActive(false);
-                showUnlockDialogue();
                 DataHandler.Instance.Data.Bikes[1].isUnlock = true;
                 DataHandler.Instance.Data.Bikes[2].isUnlock = true;
                 DataHandler.Instance.Data.character[1].isUnlock = true;
@@ -159,9 +160,12 @@ public class MainMenuHandler : MonoBehaviour {
                 DataHandler.Instance.Data.Guns[4].isUnlock = true;
                 DataHandler.Instance.Data.Guns[5].isUnlock = true;
 
+                DataHandler.Instance.Data.chapters[1].isUnlock = true;
+
                 DataHandler.Instance.Data.unlockGame = true;
 
                 SaveLoadManager.SaveDate(DataHandler.Instance.Data);
+                showUnlockDialogue();
                 break;
         }
 

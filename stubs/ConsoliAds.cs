@@ -1,5 +1,7 @@
 // Stand-in for the ConsoliAds ads SDK: it shows no ads, and records what it was asked (the banner
-// shown or hidden, the last interstitial, the big banner) for the host to see.
+// shown or hidden, the last interstitial, the big banner) for the host to see. A rewarded video
+// completes at once.
+using System;
 
 namespace Stores { }
 
@@ -18,6 +20,8 @@ public class ConsoliAds {
     public void HideBanner() { IsBannerShown = false; }
 
     public void ShowInterstitial(int sceneIndex) { LastInterstitial = sceneIndex; }
+
+    public void ShowRewardedVideo(int sceneIndex, Action onCompleted) { onCompleted(); }
 }
 
 public static class AdsUtility {

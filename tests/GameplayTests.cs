@@ -4,10 +4,8 @@ using Xunit;
 public class GameplayTests : GameTest {
     // The gameplay scene: three levels, three bikes and the level complete dialogue.
     private LevelManager Gameplay() {
-        var manager = Add<LevelManager>("LevelManager");
-        manager.Levels = new Level_Data[3];
-        for(var i = 0; i < 3; i++) manager.Levels[i] = new Level_Data { LevelObject = New("level" + (i + 1), false) };
-        manager.Bikes = new[] { New("bike1", false), New("bike2", false), New("bike3", false) };
+        var manager = Screen<LevelManager>(3);
+        for(var i = 0; i < 3; i++) manager.Levels[i] = new Level_Data { LevelObject = New("level" + i, false) };
         manager.Dialogues = new Game_Dialogues { LevelComplete = New("LevelComplete", false) };
         return manager;
     }

@@ -58,22 +58,32 @@ public abstract class GameTest : IDisposable {
 
     protected T Add<T>(string name) where T : Component, new() { return New(name).AddComponent<T>(); }
 
-    // A screen's handler with every unset GameObject field an inactive object of its own, every UI
-    // field a component on one, and every sprite a sprite; arrays are left to the test.
-    protected T Screen<T>() where T : MonoBehaviour, new() {
+    // A screen's handler as its scene sets it: every unset GameObject field an inactive object of its
+    // own, every UI field a component on one, every asset field an asset; with a count, its arrays
+    // that many of each, and int arrays (prices) 0, 100, 200 and so on.
+    protected T Screen<T>(int count = 0) where T : MonoBehaviour, new() {
         var handler = Add<T>(typeof(T).Name);
         foreach(var field in typeof(T).GetFields()) {
             if(field.IsStatic || field.GetValue(handler) != null) continue;
-            if(field.FieldType == typeof(GameObject))
-                field.SetValue(handler, New(field.Name, false));
-            else if(field.FieldType == typeof(Sprite))
-                field.SetValue(handler, new Sprite());
-            else if(typeof(Component).IsAssignableFrom(field.FieldType))
-                field.SetValue(handler, typeof(GameObject).GetMethod("AddComponent")
-                    .MakeGenericMethod(field.FieldType).Invoke(New(field.Name), null));
+            if(!field.FieldType.IsArray) {
+                field.SetValue(handler, Make(field.FieldType, field.Name, 0));
+            } else if(count > 0) {
+                var type = field.FieldType.GetElementType();
+                var items = Array.CreateInstance(type, count);
+                for(var i = 0; i < count; i++) items.SetValue(Make(type, field.Name + i, i), i);
+                field.SetValue(handler, items);
+            }
         }
 
         return handler;
+    }
+
+    private object Make(Type type, string name, int index) {
+        if(type == typeof(GameObject)) return New(name, false);
+        if(type.Namespace == "UnityEngine.UI")
+            return typeof(GameObject).GetMethod("AddComponent").MakeGenericMethod(type).Invoke(New(name), null);
+        if(typeof(UnityEngine.Object).IsAssignableFrom(type)) return Activator.CreateInstance(type);
+        return type == typeof(int) ? 100 * index : null;
     }
 
     protected static void Run(Component component, params string[] messages) {

@@ -27,23 +27,15 @@ public class StartAndDataTests : GameTest {
     [Fact]
     public void WhatAScreenSavesIsWhatTheNextOneLoads() {
         Change(d => d.coins = 500);
-        var bikes = Screen<BikeSelectionHandler>();
-        bikes.guns = new[] { New("bike1"), New("bike2"), New("bike3") };
-        bikes.specs = new[] { New("spec1"), New("spec2"), New("spec3") };
-        bikes.pricesSprite = new[] { new Sprite(), new Sprite(), new Sprite() };
-        bikes.prices = new[] { 0, 300, 600 };
+        var bikes = Screen<BikeSelectionHandler>(3);
         Run(bikes, "Start");
         bikes.RightFun();
         bikes.BuyButton();
 
-        var characters = Screen<CharacterSelectionHandler>();
-        characters.character = new[] { New("rider1"), New("rider2") };
-        characters.specs = new[] { New("spec1"), New("spec2") };
-        characters.pricesSprite = new[] { new Sprite(), new Sprite() };
-        characters.prices = new[] { 0, 400 };
+        var characters = Screen<CharacterSelectionHandler>(2);
         Run(characters, "Start");
 
-        Assert.Equal("200", characters.totalEarning.text);
+        Assert.Equal("400", characters.totalEarning.text);
         Assert.True(DataHandler.Instance.Data.Bikes[1].isUnlock);
     }
 }
