@@ -1,8 +1,5 @@
 using UnityEngine;
 
-/// <summary>
-/// Holds biker objects and avatars only; it has no behaviour of its own.
-/// </summary>
 public class SetBiker : MonoBehaviour
 {
 
@@ -10,5 +7,16 @@ public class SetBiker : MonoBehaviour
 	GameObject currentBiker;
 	public Avatar[ ] BikerAvatar;
 	Animator myanim;
+
+	/// <summary>
+	/// Shows the biker chosen on the character screen and gives its animator that biker's avatar.
+	/// </summary>
+	void Start ()
+	{
+		currentBiker = Biker [GameManager.Instance.CurrentChracter - 1];
+		currentBiker.SetActive (true);
+		myanim = currentBiker.GetComponent<Animator> ();
+		myanim.avatar = BikerAvatar [GameManager.Instance.CurrentChracter - 1];
+	}
 
 }
