@@ -46,7 +46,6 @@ namespace UnityEngine.Purchasing {
     public class ProductDefinition {
         public string id { get; internal set; }
         public string storeSpecificId => id;
-        public ProductType type { get; internal set; }
     }
 
     public class Product {
@@ -70,7 +69,7 @@ namespace UnityEngine.Purchasing {
         public static ConfigurationBuilder Instance(IPurchasingModule module) { return new ConfigurationBuilder(); }
 
         public ConfigurationBuilder AddProduct(string id, ProductType type) {
-            products.all.Add(new Product { definition = new ProductDefinition { id = id, type = type } });
+            products.all.Add(new Product { definition = new ProductDefinition { id = id } });
             return this;
         }
     }

@@ -61,7 +61,6 @@ namespace UnityEngine {
 
         public bool activeSelf { get; private set; }
         public Transform transform { get; }
-        public GameObject gameObject => this;
 
         public void SetActive(bool value) { activeSelf = value; }
 
