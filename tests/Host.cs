@@ -61,9 +61,11 @@ public abstract class GameTest : IDisposable {
     // A screen's handler as its scene sets it: every unset GameObject field an inactive object of its
     // own, every UI field a component on one, every asset field an asset; with a count, its arrays
     // that many of each, and int arrays (prices) 0, 100, 200 and so on.
-    protected T Screen<T>(int count = 0) where T : MonoBehaviour, new() {
-        var handler = Add<T>(typeof(T).Name);
-        foreach(var field in typeof(T).GetFields()) {
+    protected T Screen<T>(int count = 0) where T : MonoBehaviour { return (T) Screen(typeof(T), count); }
+
+    protected MonoBehaviour Screen(Type screen, int count = 0) {
+        var handler = (MonoBehaviour) AddComponent(New(screen.Name), screen);
+        foreach(var field in screen.GetFields()) {
             if(field.IsStatic || field.GetValue(handler) != null) continue;
             if(!field.FieldType.IsArray) {
                 field.SetValue(handler, Make(field.FieldType, field.Name, 0));
@@ -80,10 +82,13 @@ public abstract class GameTest : IDisposable {
 
     private object Make(Type type, string name, int index) {
         if(type == typeof(GameObject)) return New(name, false);
-        if(type.Namespace == "UnityEngine.UI")
-            return typeof(GameObject).GetMethod("AddComponent").MakeGenericMethod(type).Invoke(New(name), null);
+        if(type.Namespace == "UnityEngine.UI") return AddComponent(New(name), type);
         if(typeof(UnityEngine.Object).IsAssignableFrom(type)) return Activator.CreateInstance(type);
         return type == typeof(int) ? 100 * index : null;
+    }
+
+    private static object AddComponent(GameObject go, Type type) {
+        return typeof(GameObject).GetMethod("AddComponent").MakeGenericMethod(type).Invoke(go, null);
     }
 
     protected static void Run(Component component, params string[] messages) {

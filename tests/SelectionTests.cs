@@ -84,8 +84,7 @@ public class SelectionTests : GameTest {
     }
 
     private MonoBehaviour Selection(Type type, string kind) {
-        var screen = (MonoBehaviour) typeof(GameTest).GetMethod("Screen", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
-            .MakeGenericMethod(type).Invoke(this, new object[] { Owned(SaveLoadManager.LoadData(), kind).Length });
+        var screen = Screen(type, Owned(SaveLoadManager.LoadData(), kind).Length);
         Run(screen, "Start");
         return screen;
     }
