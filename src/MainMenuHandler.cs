@@ -63,7 +63,7 @@ public class MainMenuHandler : MonoBehaviour {
     }
 
     private void Update() {
-        txtCoins.text = DataHandler.Instance.Data.coins + string.Empty;
+        txtCoins.text = DataHandler.Instance.Data.coins.ToString();
         if (Application.platform == RuntimePlatform.Android) {
             if (Input.GetKey(KeyCode.Escape)) {
                 ExitDialog.SetActive(true);

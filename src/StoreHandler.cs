@@ -100,8 +100,7 @@ public class StoreHandler : MonoBehaviour {
 
         CheckItems();
 
-        totalEarning.text =
-            "" + DataHandler.Instance.Data.coins.ToString();
+        totalEarning.text = DataHandler.Instance.Data.coins.ToString();
 
         if(!DataHandler.Instance.Data.removeAds)
             ChangeButtonSprite(false);
@@ -258,7 +257,6 @@ public class StoreHandler : MonoBehaviour {
 
         CheckItems();
 
-        totalEarning.text =
-            "" + DataHandler.Instance.Data.coins.ToString();
+        totalEarning.text = DataHandler.Instance.Data.coins.ToString();
     }
 }
